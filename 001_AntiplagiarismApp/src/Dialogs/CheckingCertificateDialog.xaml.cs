@@ -1,0 +1,108 @@
+using System.Windows;
+using System;
+using Microsoft.Win32;
+using MahApps.Metro.Controls;
+using MahApps.Metro.Controls.Dialogs;
+using BusinessLayers.Logic;
+using BusinessLayers.Abstracts;
+using AntiplagiarismApp.Cultures;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace AntiplagiarismApp.Dialogs
+{
+    public partial class CheckingCertificateDialog : BaseMetroDialog
+    {
+        MetroWindow window;
+
+        public CheckingCertificateDialog(MetroWindow window)
+        {
+            InitializeComponent();
+            this.window = window;
+        }
+
+        /// <summary>
+        /// Row 0 has height 0 while hidden; Auto sizes it to the ring to show it.
+        /// </summary>
+        private void SetProgressRingVisibility(bool enabled)
+        {
+            if (enabled)
+            {
+                grMain.RowDefinitions[0].Height = new GridLength(0, GridUnitType.Auto);
+            }
+            else
+            {
+                grMain.RowDefinitions[0].Height = new GridLength(0);
+            }
+        }
+
+        private void Close_Click(object sender, RoutedEventArgs e)
+        {
+            DialogManager.HideMetroDialogAsync(this.window, this);
+        }
+
+        /// <summary>
+        /// Runs on a worker task for PDF and Word files, so controls are only touched through
+        /// Dispatcher.BeginInvoke.
+        /// </summary>
+        private string LoadingFileThread(string path, IFileHelper fileHelper)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                SetProgressRingVisibility(true);
+            }));
+            string text = fileHelper.GetTextFromFile(path);
+            // The fingerprint is the MD5 of the extracted text, not of the file bytes.
+            string signiature = new Hash().CalculateMd5(text);
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                tbSigniature.Text = signiature;
+                SetProgressRingVisibility(false);
+            }));
+            return text;
+        }
+
+        private async void btnSelectedFile_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFileDialog openDialog = new OpenFileDialog();
+            openDialog.DefaultExt = ".txt";
+            openDialog.Filter = $"{Resources.TextExtensionTitle}|*.txt|Pdf|*.pdf|Docx|*.docx";
+
+            string text = null;
+
+            // Cancelling the file picker leaves the shown signature unchanged.
+            if (openDialog.ShowDialog() == true)
+            {
+                string filePath = openDialog.FileName;
+                string extension = Path.GetExtension(filePath);
+                // Extension matching is case-sensitive; a file ending in ".PDF" matches no branch
+                // and nothing is loaded.
+                if (extension == ".txt")
+                {
+                    // Text files need an encoding chosen first; the file is only loaded in the
+                    // callback.
+                    var encodingFormDialog = new EncodingFormDialog(filePath, window, encoding => 
+                    {
+                        text = LoadingFileThread(filePath, new TxtHelper(encoding));
+                    });
+                    await DialogManager.ShowMetroDialogAsync(window, encodingFormDialog, new MetroDialogSettings());
+                }
+                else if (extension == ".pdf")
+                {
+                    // Extraction runs off the UI thread so the progress ring can animate.
+                    await Task.Factory.StartNew(() => 
+                    {
+                        text = LoadingFileThread(filePath, new PdfHelper());
+                    });
+                }
+                else if (extension == ".docx")
+                {
+                    await Task.Factory.StartNew(() =>
+                    {
+                        text = LoadingFileThread(filePath, new DocxHelper());
+                    });
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace AntiplagiarismApp.Dialogs.File
+{
+    /// <summary>
+    /// The implementations here return the chosen path, or null when the user cancels.
+    /// </summary>
+    public interface ISaveFileDialog
+    {
+        string Show();
+    }
+}

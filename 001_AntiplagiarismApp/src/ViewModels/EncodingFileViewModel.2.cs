@@ -1,0 +1,10 @@
+using System.Text;
+
+namespace AntiplagiarismApp.ViewModels
+{
+    public class EncodingFileViewModel
+    {
+        public Encoding Value { get; set; }
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace AntiplagiarismApp.ViewModels
+{
+    public class SpeedExecutionViewModel
+    {
+        public byte Value { get; set; }
+        public string Description { get; set; }
+    }
+}
