@@ -15,7 +15,6 @@ using AntiplagiarismApp.Views.AntiplagiarismBookmark;
 using AntiplagiarismApp.Views.Dialogs;
 using BusinessLayer;
 using BusinessLayer.Abstracts;
-using BusinessLayer.Antiplagiarism;
 using BusinessLayers.Abstracts;
 using BusinessLayers.Antiplagiarism;
 using BusinessLayers.Collections;
@@ -203,11 +202,11 @@ namespace AntiplagiarismApp
                 selectedLanguage = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
             }
 
-            if (string.Equals(selectedLanguage, CultureEnum.pl.ToString(), StringComparison.CurrentCultureIgnoreCase))
+            if (string.Equals(selectedLanguage, Culture.PL.ToString(), StringComparison.CurrentCultureIgnoreCase))
             {
                 selectedValue = Cultures.Resources.GooglePl;
             }
-            else if (string.Equals(selectedLanguage, CultureEnum.en.ToString(), StringComparison.CurrentCultureIgnoreCase))
+            else if (string.Equals(selectedLanguage, Culture.EN.ToString(), StringComparison.CurrentCultureIgnoreCase))
             {
                 selectedValue = Cultures.Resources.GoogleEn;
             }
@@ -467,7 +466,7 @@ namespace AntiplagiarismApp
             // _signiatureTask before reading _signiature.
             _signiatureTask = Task.Factory.StartNew(() =>
             {
-                _signiature = new Hash().CalculateMd5(text);
+                _signiature = new Hash().CalculateMD5Hash(text);
             });
         }
 
@@ -659,11 +658,11 @@ namespace AntiplagiarismApp
             // localised item captions.
             if (cbSelectedInternetSearch.Text == Cultures.Resources.GooglePl)
             {
-                internetSearch = new GoogleInternetSearch(CultureEnum.pl);
+                internetSearch = new GoogleInternetSearch(Culture.PL);
             }
             else if (cbSelectedInternetSearch.Text == Cultures.Resources.GoogleEn)
             {
-                internetSearch = new GoogleInternetSearch(CultureEnum.en);
+                internetSearch = new GoogleInternetSearch(Culture.EN);
             }
             else
             {

@@ -29,9 +29,9 @@ namespace AntiplagiarismApp.Dialogs
             IList<CultureViewModel> languages = new List<CultureViewModel>()
             {
                 new CultureViewModel() { Value = CultureInfo.GetCultureInfo("en"),
-                    Description = Resources.English, Name = "en"},
+                    Description = Cultures.Resources.English, Name = "en"},
                  new CultureViewModel() { Value = CultureInfo.GetCultureInfo("pl"),
-                     Description = Resources.Polish, Name = "pl" }
+                     Description = Cultures.Resources.Polish, Name = "pl" }
             };
             cbChangeLanguage.ItemsSource = languages;
             cbChangeLanguage.DisplayMemberPath = "Description";
@@ -52,11 +52,11 @@ namespace AntiplagiarismApp.Dialogs
             // choice for the next start.
             CultureResources.ChangeCulture(selectedCulture.Value);
             new UserSettingsProvider().SaveSelectedLanguage(selectedCulture.Name);
-            var result = await DialogManager.ShowMessageAsync(window, Resources.ApplicationRestartTitle, Resources.ApplicationRestartMessage, MessageDialogStyle.AffirmativeAndNegative,
+            var result = await DialogManager.ShowMessageAsync(window, Cultures.Resources.ApplicationRestartTitle, Cultures.Resources.ApplicationRestartMessage, MessageDialogStyle.AffirmativeAndNegative,
                 new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = Resources.Yes,
-                    NegativeButtonText = Resources.No
+                    AffirmativeButtonText = Cultures.Resources.Yes,
+                    NegativeButtonText = Cultures.Resources.No
                 });
             if (result == MessageDialogResult.Affirmative)
             {

@@ -53,7 +53,7 @@ namespace AntiplagiarismApp.Dialogs
             }));
             string text = fileHelper.GetTextFromFile(path);
             // The fingerprint is the MD5 of the extracted text, not of the file bytes.
-            string signiature = new Hash().CalculateMd5(text);
+            string signiature = new Hash().CalculateMD5Hash(text);
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 tbSigniature.Text = signiature;
@@ -66,7 +66,7 @@ namespace AntiplagiarismApp.Dialogs
         {
             OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.DefaultExt = ".txt";
-            openDialog.Filter = $"{Resources.TextExtensionTitle}|*.txt|Pdf|*.pdf|Docx|*.docx";
+            openDialog.Filter = $"{Cultures.Resources.TextExtensionTitle}|*.txt|Pdf|*.pdf|Docx|*.docx";
 
             string text = null;
 

@@ -25,7 +25,7 @@ namespace AntiplagiarismApp.Dialogs
             InitilizeValues();
             _window = window;
             _callbackOnAffirmativeButtonClicked = callbackOnAffirmativeButtonClicked;
-            this.Title = Resources.EncodingFile + ": " + fileName;
+            this.Title = Cultures.Resources.EncodingFile + ": " + fileName;
         }
 
         private void InitilizeValues()
@@ -39,7 +39,7 @@ namespace AntiplagiarismApp.Dialogs
                 new EncodingFileViewModel(){ Value = System.Text.Encoding.UTF32, Description = "UTF32" },
                 new EncodingFileViewModel(){ Value = System.Text.Encoding.Unicode, Description = "Unicode" },
                 new EncodingFileViewModel(){ Value = System.Text.Encoding.GetEncoding(1252), Description = "Windows-1252" },
-                new EncodingFileViewModel(){ Value = System.Text.Encoding.Default, Description = Resources.Default }
+                new EncodingFileViewModel(){ Value = System.Text.Encoding.Default, Description = Cultures.Resources.Default }
             };
             cbEncoding.ItemsSource = encodings;
             cbEncoding.DisplayMemberPath = "Description";

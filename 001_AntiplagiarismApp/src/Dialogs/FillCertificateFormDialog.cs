@@ -11,6 +11,6 @@ namespace AntiplagiarismApp.Dialogs
     class FillCertificateFormDialog : FillThesisDetailsFormDialog
     {
         public FillCertificateFormDialog(MetroWindow window, Action<string, string> CallbackOnAffirmativeButtonClicked)
-            : base(window, Resources.FillCertificateFormDialogTitle, CallbackOnAffirmativeButtonClicked) {}
+            : base(window, Cultures.Resources.FillCertificateFormDialogTitle, CallbackOnAffirmativeButtonClicked) {}
     }
 }

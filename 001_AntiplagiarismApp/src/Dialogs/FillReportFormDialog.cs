@@ -10,6 +10,6 @@ namespace AntiplagiarismApp.Dialogs
     class FillReportFormDialog : FillThesisDetailsFormDialog
     {
         public FillReportFormDialog(MetroWindow window, Action<string, string> CallbackOnAffirmativeButtonClicked)
-            : base(window, Resources.FillReportFormDialogTitle, CallbackOnAffirmativeButtonClicked){}
+            : base(window, Cultures.Resources.FillReportFormDialogTitle, CallbackOnAffirmativeButtonClicked){}
     }
 }

@@ -54,7 +54,7 @@ namespace AntiplagiarismApp.Helpers
                 // never together.
                 await SelectEncodingByFile(fileName, file);
 
-                if (file.Extension == ExtensionEnum.Txt && file.Encoding == null)
+                if (file.Extension == Extension.TXT && file.Encoding == null)
                     continue;
                 
                 files.Add(file);
@@ -76,7 +76,7 @@ namespace AntiplagiarismApp.Helpers
         {
             var extension = SystemIOPath.GetExtension(fileName);
 
-            if (file.Extension == ExtensionEnum.Txt)
+            if (file.Extension == Extension.TXT)
             {
                 // The callback only sets Encoding. If the dialog closes without invoking it,
                 // Encoding stays null.

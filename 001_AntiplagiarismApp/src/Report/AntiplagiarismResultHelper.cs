@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 
-using CynotecMethods;
-
 using AntiplagiarismApp.Cultures;
 
 using AntiplagiarismApp.ViewModels;

@@ -2,17 +2,15 @@ using System.Linq;
 
 using System.Collections.Generic;
 
-using CynotecMethods;
-
 using AntiplagiarismApp.Cultures;
 
 using AntiplagiarismApp.ViewModels;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes;
 
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
 
 namespace AntiplagiarismApp.Report
 {

@@ -5,11 +5,9 @@ using MahApps.Metro.Controls;
 
 using MahApps.Metro.Controls.Dialogs;
 
-using CynotecMethods;
+using PdfSharpCore.Drawing;
 
-using PdfSharp.Drawing;
-
-using PdfSharp.Pdf;
+using PdfSharpCore.Pdf;
 
 using AntiplagiarismApp.Utils;
 

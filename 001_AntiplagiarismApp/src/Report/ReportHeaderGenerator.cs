@@ -2,9 +2,11 @@ namespace AntiplagiarismApp.Report
 {
     using System;
     using System.Drawing;
+    using System.Drawing.Imaging;
+    using System.IO;
     using Cultures;
-    using PdfSharp.Drawing;
-    using PdfSharp.Pdf;
+    using PdfSharpCore.Drawing;
+    using PdfSharpCore.Pdf;
 
     /// <summary>
     /// Klasa generuje nagłówek raportu w formacie PDF.
@@ -34,19 +36,22 @@ namespace AntiplagiarismApp.Report
         /// <param name="graph">Narzędzie do renderowania plików PDF.</param>
         public void AttachToPdf(PdfPage pdfPage, XGraphics graph)
         {
-            XPdfFontOptions pdfFontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
+            XPdfFontOptions pdfFontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode);
             XFont font = new XFont("Verdana", 18.0, XFontStyle.Bold, pdfFontOptions);
 
             // Rysuj prostokąt o kolorze tła
             graph.DrawRectangle(
                 new XSolidBrush(HEADER_BACKGROUND_COLOR),
-                new Rectangle(0, 0, (int)pdfPage.Width.Point, PATTERN_IMAGE_HEIGHT));
+                new XRect(0, 0, (int)pdfPage.Width.Point, PATTERN_IMAGE_HEIGHT));
 
             // Rysuj obraz na całej szerokości
+            var patternImageStream = new MemoryStream();
+            Resources.PatternImage.Save(patternImageStream, ImageFormat.Png);
+            var patternImage = XImage.FromStream(() => new MemoryStream(patternImageStream.ToArray()));
             int posX = 0;
             for (int i = 0; i < pdfPage.Width.Point / PATTERN_IMAGE_WIDTH; i++)
             {
-                graph.DrawImage(Resources.PatternImage, posX, 0, PATTERN_IMAGE_WIDTH, PATTERN_IMAGE_HEIGHT);
+                graph.DrawImage(patternImage, posX, 0, PATTERN_IMAGE_WIDTH, PATTERN_IMAGE_HEIGHT);
 
                 // Przesuń po całej szerokości strony
                 posX += PATTERN_IMAGE_WIDTH;

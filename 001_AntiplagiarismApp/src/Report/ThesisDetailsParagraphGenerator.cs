@@ -1,5 +1,5 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.Rendering;
 using Cultures = AntiplagiarismApp.Cultures;
 
 namespace AntiplagiarismApp.Report {

@@ -11,17 +11,9 @@ using MahApps.Metro.Controls;
 
 using MahApps.Metro.Controls.Dialogs;
 
-using PdfSharp.Drawing;
+using PdfSharpCore.Drawing;
 
-using PdfSharp.Pdf;
-
-using CynotecMethods;
-
-using CynotecMethods.Content.Searches;
-
-using CynotecMethods.Content;
-
-using CynotecMethods.Exceptions;
+using PdfSharpCore.Pdf;
 
 namespace AntiplagiarismApp.Utils
 {

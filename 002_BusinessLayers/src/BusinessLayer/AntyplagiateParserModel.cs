@@ -86,6 +86,27 @@ namespace BusinessLayer
         }
 
         /// <summary>
+        /// For each snippet that contains the sentence, in page order, the link of its result: the
+        /// anchor in the h3 before the snippet, read as GoogleInternetSearch.GetLinks reads it.
+        /// </summary>
+        public IList<string> GetMatchedLinksForSentence(HtmlNode[] nodes, string sentence)
+        {
+            IList<string> result = new List<string>();
+            foreach (var node in nodes)
+            {
+                var href = node.ParentNode?.Element("h3")?.Element("a")?.GetAttributeValue("href", null);
+                if (href == null || !this.TextContainsOnWebSite(WebUtility.UrlDecode(node.InnerText), sentence))
+                    continue;
+
+                var match = Regex.Match(WebUtility.UrlDecode(href), "http[^&]*");
+                if (match.Success)
+                    result.Add(match.Value);
+            }
+
+            return result;
+        }
+
+        /// <summary>
         /// Shortens the text one word at a time from the end until the page contains it, then
         /// returns the kept share. Example: 40 of 200 characters kept gives 20. The comparison is
         /// case sensitive, and an empty text makes the division fail.

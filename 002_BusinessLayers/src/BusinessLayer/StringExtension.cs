@@ -10,7 +10,7 @@ namespace BusinessLayer
         /// <summary>
         /// Returns null instead of throwing for an unknown culture code.
         /// </summary>
-        public static CultureInfo TryGetCultureInfo(string cultureCode)
+        public static CultureInfo TryGetCultureInfo(this string cultureCode)
         {
             CultureInfo info = null;
 
@@ -36,7 +36,7 @@ namespace BusinessLayer
         /// character is a space; positions are inclusive. Example: length 10 on 25 characters with
         /// spaces at 11 and 23 gives 0 to 10 and 11 to 24.
         /// </summary>
-        public static TextPosition[] SplitSentence(string text, char splitChar, int length)
+        public static TextPosition[] SplitSentence(this string text, char splitChar, int length)
         {
             IList<TextPosition> result = new List<TextPosition>();
             var iterations = text.Length / length + 1;

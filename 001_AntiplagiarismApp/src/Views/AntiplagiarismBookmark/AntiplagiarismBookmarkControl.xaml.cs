@@ -13,7 +13,6 @@ namespace AntiplagiarismApp.Views.AntiplagiarismBookmark
     using Helpers;
     using Microsoft.Win32;
     using ViewModels;
-    using static Helpers.FileTypeHelper;
 
     /// <summary>
     /// Okno z wynikami analizy antyplagiatu.

@@ -91,7 +91,7 @@ namespace AntiplagiarismApp.Views.Dialogs
                 
                 // A text file whose encoding dialog closed without a choice is left out. PDF and
                 // Word files never need an encoding.
-                if (fileModel.Extension == ExtensionEnum.Txt && fileModel.Encoding == null)
+                if (fileModel.Extension == Extension.TXT && fileModel.Encoding == null)
                     continue;
                 
                 _files.Add(fileModel);
@@ -110,7 +110,7 @@ namespace AntiplagiarismApp.Views.Dialogs
         
         private async Task SelectEncodingForFile(FileModel fileModel)
         {
-            if (fileModel.Extension == ExtensionEnum.Txt)
+            if (fileModel.Extension == Extension.TXT)
             {
                 var dialog = new EncodingFormDialog(fileModel.Path, _window, encoding => { fileModel.Encoding = encoding; });
 

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Text;
+using BusinessLayers.Helpers;
+using BusinessLayers.Models;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using Xunit;
+
+namespace AntiplagiarismApp.Tests
+{
+    /// <summary>
+    /// Loading a file as the program does: ExtensionHelper picks the helper by the file's
+    /// extension, and a text file is read with the encoding chosen for it.
+    /// </summary>
+    public class TextExtractionTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        public TextExtractionTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        internal static string LoadText(string path, Encoding encoding = null)
+        {
+            var extensionHelper = new ExtensionHelper();
+            var file = new FileModel { Path = path, Extension = extensionHelper.GetExtension(path), Encoding = encoding };
+            return extensionHelper.GetFileHelper(file).GetTextFromFile(path);
+        }
+
+        [Fact]
+        public void TextFileIsReadWithItsEncoding()
+        {
+            var path = Path.Combine(_folder, "text.TXT");
+            File.WriteAllText(path, "Zażółć gęślą jaźń.", new UnicodeEncoding(false, false));
+
+            Assert.Equal("Zażółć gęślą jaźń.", LoadText(path, Encoding.Unicode));
+        }
+
+        [Fact]
+        public void DocxGivesBodyParagraphsInOrderWithoutTables()
+        {
+            var path = Path.Combine(_folder, "text.docx");
+            using (var document = WordprocessingDocument.Create(path, WordprocessingDocumentType.Document))
+            {
+                document.AddMainDocumentPart().Document = new Document(new Body(
+                    new Paragraph(new Run(new Text("First paragraph."))),
+                    new Table(new TableRow(new TableCell(new Paragraph(new Run(new Text("In a table.")))))),
+                    new Paragraph(new Run(new Text("Second "), new Text("paragraph.") { Space = SpaceProcessingModeValues.Preserve }))));
+            }
+
+            Assert.Equal("First paragraph.\nSecond paragraph.\n", LoadText(path));
+        }
+
+        [Fact]
+        public void PdfGivesTheTextOfEveryPageInOrder()
+        {
+            var path = Path.Combine(_folder, "text.pdf");
+            var document = new PdfDocument();
+            foreach (var line in new[] { "First page text", "Second page text" })
+            {
+                using (var graphics = XGraphics.FromPdfPage(document.AddPage()))
+                {
+                    graphics.DrawString(line, new XFont("Verdana", 12), XBrushes.Black, 50, 100);
+                }
+            }
+            document.Save(path);
+
+            Assert.Equal("First page text\nSecond page text\n", LoadText(path));
+        }
+    }
+}
