@@ -1,6 +1,7 @@
 using BusinessLayer.Abstracts;
 using BusinessLayers.Enums;
 using HtmlAgilityPack;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -24,7 +25,9 @@ namespace BusinessLayer
         public GoogleInternetSearch(Culture culture)
         {
             var pathCulture = GetAddressUrl(culture);
-            this.baseUrl = $"https://www.google.{pathCulture}";
+            // The variable points the search at another engine, such as stubs/SearchServer.
+            var searchUrl = Environment.GetEnvironmentVariable("ANTIPLAGIARISM_SEARCH_URL");
+            this.baseUrl = string.IsNullOrEmpty(searchUrl) ? $"https://www.google.{pathCulture}" : searchUrl.TrimEnd('/');
         }
 
         /// <summary>
