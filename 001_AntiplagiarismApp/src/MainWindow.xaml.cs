@@ -1023,6 +1023,7 @@ namespace AntiplagiarismApp
 
             var antiplagiarismFinalResult = antiplagiarismBookmark.AntiplagiarismFinalResult;
             antiplagiarismFinalResult.PlagiarismPercentage = antiplagiarismBookmark.PlagiarismPercentValue;
+            antiplagiarismFinalResult.CharactersCount = 0;
 
             checkedSentences.ForEach(sentence =>
             {

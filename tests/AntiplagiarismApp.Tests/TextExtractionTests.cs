@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using BusinessLayers.Helpers;
+using BusinessLayers.Logic;
 using BusinessLayers.Models;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
@@ -44,6 +45,19 @@ namespace AntiplagiarismApp.Tests
             File.WriteAllText(path, "Zażółć gęślą jaźń.", new UnicodeEncoding(false, false));
 
             Assert.Equal("Zażółć gęślą jaźń.", LoadText(path, Encoding.Unicode));
+        }
+
+        [Fact]
+        public void CertificateSignatureIsTheMd5OfTheLoadedText()
+        {
+            var path = Path.Combine(_folder, "text.txt");
+            File.WriteAllText(path, "The quick brown fox jumps over the lazy dog", Encoding.UTF32);
+
+            // As CheckingCertificateDialog reads the file, and as loading it into a tab signs it.
+            var signature = new Hash().CalculateMD5Hash(new TxtHelper(Encoding.UTF32).GetTextFromFile(path));
+
+            Assert.Equal(new Hash().CalculateMD5Hash(LoadText(path, Encoding.UTF32)), signature);
+            Assert.Equal("9E107D9D372BB6826BD81D3542A419D6", signature);
         }
 
         [Fact]

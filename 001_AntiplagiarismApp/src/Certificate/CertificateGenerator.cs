@@ -3,6 +3,7 @@ using AntiplagiarismApp.Helpers;
 using AntiplagiarismApp.Cultures;
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 
 namespace AntiplagiarismApp.Certificate
 {
@@ -80,7 +81,7 @@ namespace AntiplagiarismApp.Certificate
                     graphics.DrawString(signiature, font, Brushes.White, SIGNATURE_TEXT_POSITION);
                 }
             }
-            bitmap.Save(certificatePath);
+            bitmap.Save(certificatePath, ImageFormat.Bmp);
         }
     }
 }

@@ -48,6 +48,12 @@ namespace AntiplagiarismApp.Dialogs
         private async void Affirmative_Click(object sender, RoutedEventArgs e)
         {
             var selectedCulture = (CultureViewModel)cbChangeLanguage.SelectedItem;
+
+            if (selectedCulture == null)
+            {
+                return;
+            }
+
             // The culture is changed and saved before asking, so answering No still keeps the
             // choice for the next start.
             CultureResources.ChangeCulture(selectedCulture.Value);
