@@ -18,19 +18,8 @@ using Xunit;
 
 namespace AntiplagiarismApp.Tests
 {
-    public class ReportTests : IDisposable
+    public class ReportTests : TemporaryFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-        public ReportTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
 
         private static SentenceResultViewModel Sentence(string text, params string[] links)
         {
@@ -48,12 +37,13 @@ namespace AntiplagiarismApp.Tests
         private string[] GenerateReport(IList<SentenceResultViewModel> results)
         {
             var input = new ReportInput("Thesis title", "Jan Kowalski", "9E107D9D372BB682", FinalResult(), results);
-            var path = Path.Combine(_folder, "report.pdf");
+            var path = Path.Combine(Folder, "report.pdf");
             var document = new PdfDocument();
             var pdfPage = document.AddPage();
             var gfx = XGraphics.FromPdfPage(pdfPage);
             new ReportHeaderGenerator().AttachToPdf(pdfPage, gfx);
             new ReportContentGenerator(input).AttachToPdf(document, gfx);
+            document.Close();
             document.Save(path);
 
             using (var pdf = UglyToad.PdfPig.PdfDocument.Open(path))
@@ -97,7 +87,7 @@ namespace AntiplagiarismApp.Tests
         [Fact]
         public void CertificateIsTheTemplateWithTheTitleWrittenOnIt()
         {
-            var path = Path.Combine(_folder, "certificate.bmp");
+            var path = Path.Combine(Folder, "certificate.bmp");
 
             new CertificateGenerator().Generate("Thesis title", "Jan Kowalski", "9E107D9D372BB682", FinalResult(), path);
 

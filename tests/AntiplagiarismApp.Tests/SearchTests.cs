@@ -11,32 +11,30 @@ namespace AntiplagiarismApp.Tests
     /// <summary>
     /// The check's library path, as MainWindow.RunThread takes it, against the search stand-in.
     /// </summary>
-    public class SearchTests : IDisposable
+    public class SearchTests : TemporaryFolderTests
     {
         private const string SHARED_SENTENCE = "Wspólne zdanie stoi na dwóch stronach naraz";
         private const string SCORED_SENTENCE = "Pierwsza część zdania, druga część zdania, trzecia część zdania";
 
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly SearchEngine _engine;
 
         public SearchTests()
         {
-            Directory.CreateDirectory(_folder);
-            File.WriteAllText(Path.Combine(_folder, "a.html"),
+            File.WriteAllText(Path.Combine(Folder, "a.html"),
                 $"<html><body><p>Wstęp. Zażółć GĘŚLĄ\n   jaźń w starym domu.</p> {SHARED_SENTENCE}.</body></html>");
-            File.WriteAllText(Path.Combine(_folder, "b.txt"), $"Inny tekst. {SHARED_SENTENCE}.");
-            File.WriteAllText(Path.Combine(_folder, "c.txt"), $"{SCORED_SENTENCE}.");
-            File.WriteAllText(Path.Combine(_folder, "d.txt"), "Pierwsza część zdania, DRUGA CZĘŚĆ ZDANIA, TRZECIA CZĘŚĆ ZDANIA.");
-            _engine = new SearchEngine(0, _folder);
+            File.WriteAllText(Path.Combine(Folder, "b.txt"), $"Inny tekst. {SHARED_SENTENCE}.");
+            File.WriteAllText(Path.Combine(Folder, "c.txt"), $"{SCORED_SENTENCE}.");
+            File.WriteAllText(Path.Combine(Folder, "d.txt"), "Pierwsza część zdania, DRUGA CZĘŚĆ ZDANIA, TRZECIA CZĘŚĆ ZDANIA.");
+            _engine = new SearchEngine(0, Folder);
             _engine.Start();
             Environment.SetEnvironmentVariable("ANTIPLAGIARISM_SEARCH_URL", $"http://127.0.0.1:{_engine.Port}");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Environment.SetEnvironmentVariable("ANTIPLAGIARISM_SEARCH_URL", null);
             _engine.Dispose();
-            Directory.Delete(_folder, true);
+            base.Dispose();
         }
 
         private string Link(string file)

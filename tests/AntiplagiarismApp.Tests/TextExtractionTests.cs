@@ -17,19 +17,8 @@ namespace AntiplagiarismApp.Tests
     /// Loading a file as the program does: ExtensionHelper picks the helper by the file's
     /// extension, and a text file is read with the encoding chosen for it.
     /// </summary>
-    public class TextExtractionTests : IDisposable
+    public class TextExtractionTests : TemporaryFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-        public TextExtractionTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
 
         internal static string LoadText(string path, Encoding encoding = null)
         {
@@ -41,7 +30,7 @@ namespace AntiplagiarismApp.Tests
         [Fact]
         public void TextFileIsReadWithItsEncoding()
         {
-            var path = Path.Combine(_folder, "text.TXT");
+            var path = Path.Combine(Folder, "text.TXT");
             File.WriteAllText(path, "Zażółć gęślą jaźń.", new UnicodeEncoding(false, false));
 
             Assert.Equal("Zażółć gęślą jaźń.", LoadText(path, Encoding.Unicode));
@@ -50,7 +39,7 @@ namespace AntiplagiarismApp.Tests
         [Fact]
         public void CertificateSignatureIsTheMd5OfTheLoadedText()
         {
-            var path = Path.Combine(_folder, "text.txt");
+            var path = Path.Combine(Folder, "text.txt");
             File.WriteAllText(path, "The quick brown fox jumps over the lazy dog", Encoding.UTF32);
 
             // As CheckingCertificateDialog reads the file, and as loading it into a tab signs it.
@@ -63,7 +52,7 @@ namespace AntiplagiarismApp.Tests
         [Fact]
         public void DocxGivesBodyParagraphsInOrderWithoutTables()
         {
-            var path = Path.Combine(_folder, "text.docx");
+            var path = Path.Combine(Folder, "text.docx");
             using (var document = WordprocessingDocument.Create(path, WordprocessingDocumentType.Document))
             {
                 document.AddMainDocumentPart().Document = new Document(new Body(
@@ -78,7 +67,7 @@ namespace AntiplagiarismApp.Tests
         [Fact]
         public void PdfGivesTheTextOfEveryPageInOrder()
         {
-            var path = Path.Combine(_folder, "text.pdf");
+            var path = Path.Combine(Folder, "text.pdf");
             var document = new PdfDocument();
             foreach (var line in new[] { "First page text", "Second page text" })
             {
