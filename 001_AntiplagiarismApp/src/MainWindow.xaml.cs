@@ -1195,7 +1195,7 @@ namespace AntiplagiarismApp
                 var item = (DataGrid)sender;
                 var sentenceResult = (SentenceResultViewModel)item.CurrentItem;
 
-                if (!string.IsNullOrWhiteSpace(_selectedSentence) &&
+                if (!string.IsNullOrWhiteSpace(_selectedSentence) && _currentBookmarkControl.WordRanges != null &&
                     _currentBookmarkControl.WordRanges.ContainsKey(_selectedSentence))
                 {
                     _currentBookmarkControl.WordRanges[_selectedSentence].ForEach(elem =>
@@ -1605,6 +1605,8 @@ namespace AntiplagiarismApp
 
         private async void tcBookmarks_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if ((sender as TabControl)?.SelectedItem == null) return;
+
             _changeBookmarkThread.Disabled();
 
             var currentTabControl = sender as TabControl;
