@@ -21,5 +21,10 @@ namespace org.apache.pdfbox.pdmodel
         {
             return new PDDocument(PdfDocument.Open(File.ReadAllBytes(path)));
         }
+
+        public void close()
+        {
+            Document.Dispose();
+        }
     }
 }

@@ -61,6 +61,12 @@ namespace AntiplagiarismApp.Tests
             }
 
             Assert.Equal("First paragraph.\nSecond paragraph.\n", LoadText(path));
+
+            // Also while another program holds it open for reading.
+            using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal("First paragraph.\nSecond paragraph.\n", LoadText(path));
+            }
         }
 
         [Fact]

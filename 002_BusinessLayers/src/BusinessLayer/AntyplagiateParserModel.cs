@@ -59,15 +59,14 @@ namespace BusinessLayer
         }
 
         /// <summary>
-        /// Decodes the page, then returns elements whose class attribute equals the search engine's
-        /// text class exactly; multi-class values do not match.
+        /// Returns elements whose class attribute equals the search engine's text class exactly;
+        /// multi-class values do not match.
         /// </summary>
         public HtmlNode[] GetNodesFromTextAboveLinkInSearcher(string html)
         {
-            var res = WebUtility.UrlDecode(html);
             var textClassNameSearcher = this.browser.ClassNameCssForText;
             var html1 = new HtmlAgilityPack.HtmlDocument();
-            html1.LoadHtml(res);
+            html1.LoadHtml(html);
             return html1.DocumentNode.Descendants().Where(elem =>
               elem.Attributes["class"] != null
               && elem.Attributes["class"].Value == textClassNameSearcher).ToArray();
@@ -77,7 +76,7 @@ namespace BusinessLayer
         {
             foreach (var node in nodes)
             {
-                var result = WebUtility.UrlDecode(node.InnerText);
+                var result = node.InnerText;
                 if (this.TextContainsOnWebSite(result, sentence))
                     return true;
             }
@@ -95,7 +94,7 @@ namespace BusinessLayer
             foreach (var node in nodes)
             {
                 var href = node.ParentNode?.Element("h3")?.Element("a")?.GetAttributeValue("href", null);
-                if (href == null || !this.TextContainsOnWebSite(WebUtility.UrlDecode(node.InnerText), sentence))
+                if (href == null || !this.TextContainsOnWebSite(node.InnerText, sentence))
                     continue;
 
                 var match = Regex.Match(WebUtility.UrlDecode(href), "http[^&]*");

@@ -67,6 +67,14 @@ namespace BusinessLayer
                     parentNode.RemoveChild(node);
 
                 }
+                else if (node.Name != "#text")
+                {
+                    // A kept tag stays, but its children are checked as well.
+                    foreach (var child in node.SelectNodes("./*|./text()") ?? Enumerable.Empty<HtmlNode>())
+                    {
+                        nodes.Enqueue(child);
+                    }
+                }
             }
 
             return document.DocumentNode.InnerHtml;

@@ -13,8 +13,8 @@ namespace BusinessLayers.Logic
         public string GetTextFromFile(string path)
         {
             var result = string.Empty;
-            // Opened writable although only read, so a read-only or locked file fails to open.
-            using (WordprocessingDocument wordDocument = WordprocessingDocument.Open(path, true))
+            // Opened read-only, so a read-only file, or one open in another program, can be read.
+            using (WordprocessingDocument wordDocument = WordprocessingDocument.Open(path, false))
             {
                 foreach (var item in wordDocument.MainDocumentPart.Document.Body.ChildElements)
                 {

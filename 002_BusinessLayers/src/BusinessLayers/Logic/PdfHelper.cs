@@ -12,8 +12,15 @@ namespace BusinessLayers.Logic
         public string GetTextFromFile(string path)
         {
             PDDocument doc = PDDocument.load(path);
-            var p = new PDFTextStripper();
-            return p.getText(doc);
+            try
+            {
+                var p = new PDFTextStripper();
+                return p.getText(doc);
+            }
+            finally
+            {
+                doc.close();
+            }
         }
     }
 }
