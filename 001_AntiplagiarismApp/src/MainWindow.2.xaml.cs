@@ -69,12 +69,12 @@ namespace AntiplagiarismApp
             }
 
             // The saved or system two-letter language picks the matching search entry; other
-            // languages leave the combo box unselected.
-            if (string.Equals(selectedLanguage, Culture.Poland.ToString(), StringComparison.CurrentCultureIgnoreCase))
+            // languages select the English search.
+            if (string.Equals(selectedLanguage, "pl", StringComparison.CurrentCultureIgnoreCase))
             {
                 selectedValue = AntiplagiarismApp.Cultures.Resources.GooglePl;
             }
-            else if (string.Equals(selectedLanguage, Culture.EnglishUS.ToString(), StringComparison.CurrentCultureIgnoreCase))
+            else
             {
                 selectedValue = AntiplagiarismApp.Cultures.Resources.GoogleEn;
             }
@@ -124,9 +124,9 @@ namespace AntiplagiarismApp
                 string newLine;
                 foreach (var resultValue in results)
                 {
-                    // Fields are written as-is with no quoting, so a semicolon in a sentence adds
-                    // an extra column.
-                    newLine = $"{resultValue.Text}; {resultValue.Link}";
+                    // The text is quoted, its quotes doubled, so a semicolon in a sentence stays in
+                    // its column.
+                    newLine = $"\"{resultValue.Text.Replace("\"", "\"\"")}\"; {resultValue.Link}";
                     sb.AppendLine(newLine);
                 }
 
@@ -301,8 +301,7 @@ namespace AntiplagiarismApp
             IInternetSearch internetSearch = null;
             selectedSentence = null;
 
-            // If neither search entry is selected, internetSearch stays null and the run fails at
-            // the first search.
+            // LoadValuesInControls always selects one search entry.
             if (cbSelectedInternetSearch.Text == AntiplagiarismApp.Cultures.Resources.GooglePl)
             {
                 internetSearch = new GoogleInternetSearch(Culture.Poland);
@@ -347,9 +346,8 @@ namespace AntiplagiarismApp
             {
                 wordRanges.ForEach(elem =>
                 {
-                    // Only the first range of each sentence is cleared, matching the first-range
-                    // check used to filter red ranges.
-                    elem.Value.First().ClearAllProperties();
+                    // Every range of the sentence is cleared, as every one was painted.
+                    elem.Value.ForEach(range => range.ClearAllProperties());
                 });
             }
         }
@@ -434,6 +432,7 @@ namespace AntiplagiarismApp
                 // With more than 10000 sentences highlighting is deferred to the end, so the UI
                 // thread is not asked to repaint the document for every match.
                 bool isBigText = sentences.Count > 10000;
+                int id = 1;
                 for (int i = 0; i < sentences.Count; i++)
                 {
                     // Cancellation is only checked between sentences; a search already running
@@ -454,13 +453,15 @@ namespace AntiplagiarismApp
                     }
 
                     // Blocks until a search succeeds; on network errors it waits for the user to
-                    // close the message and retries without limit.
+                    // close the message and retries until the run is cancelled.
                     TryCallInternetSearch(internetSearch, testText);
+                    if (ct.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     AntyplagiateParserModel antyplagiateParserModel = new AntyplagiateParserModel(internetSearch);
                     var nodesFromTextAboveAndBelowLink = antyplagiateParserModel.GetNodesFromTextAboveLinkInSearcher(internetSearch.Html);
-                    
-                    // id is reset for each sentence, so every result row gets Id 1.
-                    int id = 1;
+
                     if (antyplagiateParserModel.TextContainsInSearcher(nodesFromTextAboveAndBelowLink, testText))
                     {
                         plagiatSentenceCount++;
@@ -490,13 +491,15 @@ namespace AntiplagiarismApp
                         }));
                     }
 
+                    int index = i;
                     Dispatcher.BeginInvoke(new Action(() => {
-                        // Progress uses i before the sentence counts as done, so it peaks below
-                        // 100%; e.g. 4 sentences give 0, 25, 50 and 75.
-                        double progressValue = (double)(i * 100) / sentences.Count;
+                        // Progress uses i, copied for this queued update, before the sentence
+                        // counts as done, so it peaks below 100%; e.g. 4 sentences give 0, 25, 50
+                        // and 75.
+                        double progressValue = (double)(index * 100) / sentences.Count;
                         cpbAntyplagiateResult.Value = progressValue;
                         cpbAntyplagiateResult.Text = $"{Math.Round(progressValue, 2)}%";
-                        sentencesProgressLabel.Content = string.Format(AntiplagiarismApp.Cultures.Resources.CheckedSentencesProgress, i, sentences.Count);
+                        sentencesProgressLabel.Content = string.Format(AntiplagiarismApp.Cultures.Resources.CheckedSentencesProgress, index, sentences.Count);
                         dgResults.ItemsSource = results;
                         dgResults.Items.Refresh();
                     }));
@@ -550,13 +553,13 @@ namespace AntiplagiarismApp
         }
 
         /// <summary>
-        /// Retries the search until it returns without a WebException; other exceptions are not
-        /// caught and end the background task.
+        /// Retries the search until it returns without a WebException or the run is cancelled;
+        /// other exceptions are not caught and end the background task.
         /// </summary>
         private void TryCallInternetSearch(IInternetSearch internetSearch, string sentenceParse)
         {
             var called = false;
-            while (!called)
+            while (!called && !tokenSource.IsCancellationRequested)
             {
                 try
                 {
@@ -696,6 +699,7 @@ namespace AntiplagiarismApp
         private void ClearParserText_Click(object sender, RoutedEventArgs e)
         {
             fdParserText.SetText(string.Empty);
+            signiatureTask = null;
             ClearAntiplagiarismResult();
         }
 

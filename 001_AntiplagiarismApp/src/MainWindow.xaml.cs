@@ -28,6 +28,7 @@ using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using MoreLinq;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
@@ -57,8 +58,7 @@ namespace AntiplagiarismApp
         private TaskModel _checkingDocumentTask;
         private int _minLengthSentence = 40;
         private int _maxLengthSentence = 80;
-        private string _signiature;
-        private Task _signiatureTask;
+        private ConcurrentDictionary<string, Task<string>> _signiatureTasks = new ConcurrentDictionary<string, Task<string>>();
         private AntiplagiarismBookmarkControl _currentBookmarkControl;
         private AntiplagiarismBookmarkControl _checkedBookmarkControl;
         private List<BookmarkModel> _allBookmarks;
@@ -192,8 +192,7 @@ namespace AntiplagiarismApp
 
         private void LoadValuesInControls()
         {
-            // If the language is neither Polish nor English, no item matches and the combo box
-            // keeps no selection.
+            // Any language other than Polish selects the English search.
             var selectedValue = string.Empty;
             var selectedLanguage = new UserSettingsProvider().GetSelectedLanguage();
 
@@ -206,7 +205,7 @@ namespace AntiplagiarismApp
             {
                 selectedValue = Cultures.Resources.GooglePl;
             }
-            else if (string.Equals(selectedLanguage, Culture.EN.ToString(), StringComparison.CurrentCultureIgnoreCase))
+            else
             {
                 selectedValue = Cultures.Resources.GoogleEn;
             }
@@ -258,12 +257,12 @@ namespace AntiplagiarismApp
             if (result == true)
             {
                 var sb = new StringBuilder();
-                // Writes a header "Text;Link", then one "text; link" row per result, with a space
-                // after the separator.
+                // Writes a header "Text;Link", then one "text"; link row per result, with the text
+                // quoted (its quotes doubled) and a space after the separator.
                 sb.AppendLine($"Text;Link");
                 foreach (var item in _currentBookmarkControl.Results)
                 {
-                    var newLine = $"{item.Text}; {item.Link}";
+                    var newLine = $"\"{item.Text.Replace("\"", "\"\"")}\"; {item.Link}";
                     sb.AppendLine(newLine);
                 }
 
@@ -406,13 +405,23 @@ namespace AntiplagiarismApp
         private async Task LoadTextFromFile(FileModel file, string id)
         {
             string text = null;
-            text = await LoadingFileThread(file.Path, fileHelper: new ExtensionHelper().GetFileHelper(file));
+            try
+            {
+                text = await LoadingFileThread(file.Path, fileHelper: new ExtensionHelper().GetFileHelper(file));
+            }
+            catch (Exception exception)
+            {
+                // A file that cannot be read leaves its tab empty, and loading goes on.
+                Logger.Error("Failed to load text from file", exception);
+                return;
+            }
+
             // Text is parked in _contents under the bookmark id and moves into the editor the
             // first time that tab is selected.
-            _contents.Add(new ContentModel { Source = id, Text = text });
-            // Each loaded file replaces _signiatureTask, so _signiature holds the MD5 of the most
-            // recently loaded text.
-            CreateSigniatureTask(text);
+            // Added on the UI thread, which reads and removes the parked texts.
+            Dispatcher.Invoke(() => _contents.Add(new ContentModel { Source = id, Text = text }));
+            // Each loaded text's MD5 is kept under its bookmark id.
+            CreateSigniatureTask(text, id);
         }
 
         private void CreateNewBookmarkUi(string fileName, string id, int counter)
@@ -460,13 +469,13 @@ namespace AntiplagiarismApp
             });
         }
 
-        private void CreateSigniatureTask(string text)
+        private void CreateSigniatureTask(string text, string id)
         {
-            // The hash is computed off the UI thread. Report and certificate generation await
-            // _signiatureTask before reading _signiature.
-            _signiatureTask = Task.Factory.StartNew(() =>
+            // The hash is computed off the UI thread. Report and certificate generation await the
+            // task of the current bookmark.
+            _signiatureTasks[id] = Task.Factory.StartNew(() =>
             {
-                _signiature = new Hash().CalculateMD5Hash(text);
+                return new Hash().CalculateMD5Hash(text);
             });
         }
 
@@ -681,7 +690,7 @@ namespace AntiplagiarismApp
             {
                 _currentBookmarkControl.WordRanges.ForEach(elem =>
                 {
-                    elem.Value.First().ClearAllProperties();
+                    elem.Value.ForEach(range => range.ClearAllProperties());
                 });
             }
         }
@@ -775,6 +784,7 @@ namespace AntiplagiarismApp
                 // Above 10000 sentences, per-match highlighting is deferred to the final UI block
                 // to spare one document update per match.
                 var isBigText = sentences.Count > 10000;
+                var sentenceId = 1;
 
                 for (var i = 0; i < sentences.Count; i++)
                 {
@@ -798,9 +808,15 @@ namespace AntiplagiarismApp
                     }
 
                     TryCallInternetSearch(internetSearch, sentenceParse);
+
+                    // A cancel while the search was retried ends the check here too.
+                    if (ct.IsCancellationRequested)
+                    {
+                        return;
+                    }
+
                     var parserModel = new AntyplagiateParserModel(internetSearch);
                     var nodes = parserModel.GetNodesFromTextAboveLinkInSearcher(internetSearch.Html);
-                    var sentenceId = 1;
 
                     if (parserModel.TextContainsInSearcher(nodes, sentenceParse))
                     {
@@ -830,14 +846,15 @@ namespace AntiplagiarismApp
                         });
                     }
 
+                    var index = i;
                     Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        // The loop index is used before the current sentence is done: 3 of 8 shows
-                        // 37.5%.
-                        var progress = (double)(i * 100) / sentences.Count;
+                        // The loop index, copied for this queued update, is used before the current
+                        // sentence is done: 3 of 8 shows 37.5%.
+                        var progress = (double)(index * 100) / sentences.Count;
                         cpbAntyplagiateResult.Value = progress;
                         cpbAntyplagiateResult.Text = $"{Math.Round(progress, 2)}%";
-                        sentencesProgressLabel.Content = string.Format(Cultures.Resources.CheckedSentencesProgress, i, sentences.Count);
+                        sentencesProgressLabel.Content = string.Format(Cultures.Resources.CheckedSentencesProgress, index, sentences.Count);
                         _checkedBookmarkControl.DgResults.ItemsSource = _checkedBookmarkControl.Results;
                         _checkedBookmarkControl.DgResults.Items.Refresh();
                     }));
@@ -971,15 +988,16 @@ namespace AntiplagiarismApp
         }
 
         /// <summary>
-        /// Retries the same sentence until Search succeeds. On a WebException it shows a network
-        /// error dialog and polls every 2 s until the user dismisses it, so the worker thread waits
-        /// here. Exceptions other than WebException propagate out of the check.
+        /// Retries the same sentence until Search succeeds or the check is cancelled. On a
+        /// WebException it shows a network error dialog and polls every 2 s until the user
+        /// dismisses it, so the worker thread waits here. Exceptions other than WebException
+        /// propagate out of the check.
         /// </summary>
         private void TryCallInternetSearch(IInternetSearch internetSearch, string sentenceParse)
         {
             var isSearched = false;
 
-            while (!isSearched)
+            while (!isSearched && !_tokenSource.IsCancellationRequested)
             {
                 try
                 {
@@ -1124,12 +1142,11 @@ namespace AntiplagiarismApp
             var certificatePath = fileDialog.Show();
             if (certificatePath != null)
             {
-                // Wait until signiature hash is calculated
-                if (_signiatureTask != null)
-                    await _signiatureTask;
+                // Wait until signiature hash is calculated; a text loaded from no file has none
+                var signiature = _signiatureTasks.TryGetValue(GetCurrentBookmarkIdUi(), out var signiatureTask) ? await signiatureTask : string.Empty;
 
                 var generator = new CertificateGenerator();
-                generator.Generate(title, author, _signiatureTask != null ? _signiature : string.Empty,
+                generator.Generate(title, author, signiature,
                     _currentBookmarkControl.AntiplagiarismFinalResult, certificatePath);
 
                 ImageUtils.OpenImageInGallery(certificatePath);
@@ -1163,11 +1180,8 @@ namespace AntiplagiarismApp
 
             if (path != null)
             {
-                // Wait until signiature hash is calculated
-                if (_signiatureTask != null)
-                    await _signiatureTask;
-
-                var signiature = _signiatureTask != null ? _signiature : string.Empty;
+                // Wait until signiature hash is calculated; a text loaded from no file has none
+                var signiature = _signiatureTasks.TryGetValue(GetCurrentBookmarkIdUi(), out var signiatureTask) ? await signiatureTask : string.Empty;
 
                 var input = new ReportInput(title, author, signiature, _currentBookmarkControl.AntiplagiarismFinalResult, _currentBookmarkControl.Results);
 
@@ -1181,6 +1195,7 @@ namespace AntiplagiarismApp
         private void ClearParserText_Click(object sender, RoutedEventArgs e)
         {
             Helper.SetText(_currentBookmarkControl.FdParserText, string.Empty);
+            _signiatureTasks.TryRemove(GetCurrentBookmarkIdUi(), out _);
             ClearAntiplagiarismResult();
         }
 
@@ -1594,6 +1609,7 @@ namespace AntiplagiarismApp
             }
 
             tcBookmarks.Items.Remove(tabItem);
+            FilesTabItem.CollectionChanged -= ((AntiplagiarismBookmarkControl)tabItem.Content).filesTabItem_Changed;
 
             allBookmarks.RemoveAll(elem => elem.AntiplagiarismBookmarkControl == (AntiplagiarismBookmarkControl)tabItem.Content);
 

@@ -43,6 +43,7 @@ namespace AntiplagiarismApp.Tests
             var gfx = XGraphics.FromPdfPage(pdfPage);
             new ReportHeaderGenerator().AttachToPdf(pdfPage, gfx);
             new ReportContentGenerator(input).AttachToPdf(document, gfx);
+            gfx.Dispose();
             document.Close();
             document.Save(path);
 
@@ -111,10 +112,10 @@ namespace AntiplagiarismApp.Tests
                 Sentence("s1", "x")
             });
 
-            // A link counts 1 where first seen; each later sighting adds its rank's weight.
-            Assert.Equal(new Dictionary<string, int> { ["f"] = 6, ["a"] = 5, ["b"] = 1, ["c"] = 1, ["d"] = 1, ["e"] = 1, ["x"] = 1 },
+            // Every sighting of a link, the first too, adds its rank's weight.
+            Assert.Equal(new Dictionary<string, int> { ["a"] = 9, ["f"] = 6, ["x"] = 5, ["b"] = 4, ["c"] = 3, ["d"] = 2, ["e"] = 1 },
                 helper.GetLinksCountDictionary());
-            Assert.Equal(new[] { "f", "a" }, helper.GetLinksCountDictionary().Keys.Take(2));
+            Assert.Equal(new[] { "a", "f", "x" }, helper.GetLinksCountDictionary().Keys.Take(3));
 
             var websites = helper.GetMatchedWebsitesForSentencesDictionary();
             Assert.Equal(new[] { "s1", "s2" }, websites.Keys);
@@ -125,7 +126,7 @@ namespace AntiplagiarismApp.Tests
         [Fact]
         public void ChartGroupsTheLinksPastTheNinthIntoOther()
         {
-            // Link i is at the top of i sentences, so it weighs 1 + 5 * (i - 1).
+            // Link i is at the top of i sentences, so it weighs 5 * i.
             var results = Enumerable.Range(1, 12)
                 .SelectMany(i => Enumerable.Repeat(Sentence("s" + i, "link" + i), i)).ToList();
             var document = new Document();
@@ -134,9 +135,9 @@ namespace AntiplagiarismApp.Tests
             new PlagiarismSourcesChartGenerator(results).AttachChartToPdf(section);
 
             var series = ((Chart)section.Elements.LastObject).SeriesCollection[0].Elements;
-            Assert.Equal(new double[] { 56, 51, 46, 41, 36, 31, 26, 21, 1 + 6 + 11, 16 },
+            Assert.Equal(new double[] { 60, 55, 50, 45, 40, 35, 30, 5 + 10 + 15, 25, 20 },
                 series.Cast<MigraDocCore.DocumentObjectModel.Shapes.Charts.Point>().Select(point => point.Value));
-            var names = new[] { "link12", "link11", "link10", "link9", "link8", "link7", "link6", "link5", Resources.ReportChartCategoryOther, "link4" };
+            var names = new[] { "link12", "link11", "link10", "link9", "link8", "link7", "link6", Resources.ReportChartCategoryOther, "link5", "link4" };
             Assert.Contains(string.Join(", ", names.Select(name => $"\"{name}\"")), DdlWriter.WriteToString(document));
         }
 

@@ -82,6 +82,7 @@ namespace AntiplagiarismApp.Certificate
                 }
             }
             bitmap.Save(certificatePath, ImageFormat.Bmp);
+            bitmap.Dispose();
         }
     }
 }

@@ -42,8 +42,7 @@ namespace AntiplagiarismApp.Dialogs
         }
 
         /// <summary>
-        /// Runs on a worker task for PDF and Word files, so controls are only touched through
-        /// Dispatcher.BeginInvoke.
+        /// Runs on a worker task, so controls are only touched through Dispatcher.BeginInvoke.
         /// </summary>
         private string LoadingFileThread(string path, IFileHelper fileHelper)
         {
@@ -51,9 +50,19 @@ namespace AntiplagiarismApp.Dialogs
             {
                 SetProgressRingVisibility(true);
             }));
-            string text = fileHelper.GetTextFromFile(path);
-            // The fingerprint is the MD5 of the extracted text, not of the file bytes.
-            string signiature = new Hash().CalculateMD5Hash(text);
+            string text = null;
+            string signiature = string.Empty;
+            try
+            {
+                text = fileHelper.GetTextFromFile(path);
+                // The fingerprint is the MD5 of the extracted text, not of the file bytes.
+                signiature = new Hash().CalculateMD5Hash(text);
+            }
+            catch (Exception exception)
+            {
+                // A file that cannot be read shows no signature.
+                Logger.Error("Failed to read the file to check its signature", exception);
+            }
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 tbSigniature.Text = signiature;
@@ -74,16 +83,15 @@ namespace AntiplagiarismApp.Dialogs
             if (openDialog.ShowDialog() == true)
             {
                 string filePath = openDialog.FileName;
-                string extension = Path.GetExtension(filePath);
-                // Extension matching is case-sensitive; a file ending in ".PDF" matches no branch
-                // and nothing is loaded.
+                // Extension matching ignores case, as the picker's filter does.
+                string extension = Path.GetExtension(filePath).ToLowerInvariant();
                 if (extension == ".txt")
                 {
                     // Text files need an encoding chosen first; the file is only loaded in the
                     // callback.
                     var encodingFormDialog = new EncodingFormDialog(filePath, window, encoding => 
                     {
-                        text = LoadingFileThread(filePath, new TxtHelper(encoding));
+                        Task.Factory.StartNew(() => text = LoadingFileThread(filePath, new TxtHelper(encoding)));
                     });
                     await DialogManager.ShowMetroDialogAsync(window, encodingFormDialog, new MetroDialogSettings());
                 }

@@ -49,6 +49,11 @@ namespace AntiplagiarismApp.Dialogs
 
         private void Affirmative_Click(object sender, RoutedEventArgs e)
         {
+            if (cbSpeedExecution.SelectedItem == null)
+            {
+                return;
+            }
+
             var newValue = ((SpeedExecutionViewModel)cbSpeedExecution.SelectedItem).Value;
             // Saving happens before the callback, so the stored value already equals the value the
             // callback receives.

@@ -26,8 +26,12 @@ namespace AntiplagiarismApp.Helpers
         public string SetId(IEnumerable<string> ids, string selectedFilePath)
         {
             // The counter is how many existing ids share this path. With two "a.txt" tabs, the
-            // result is "a.txt?2".
+            // result is "a.txt?2", or the next free number when a closed tab left a gap.
             var counter = ids.Count(elem => GetPath(elem) == selectedFilePath);
+            while (ids.Contains($"{selectedFilePath}?{counter}"))
+            {
+                counter++;
+            }
             return $"{selectedFilePath}?{counter}";
         }
     }

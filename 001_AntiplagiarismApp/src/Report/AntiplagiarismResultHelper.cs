@@ -58,7 +58,7 @@ namespace AntiplagiarismApp.Report
                     }
                     else
                     {
-                        dictionary[link] = 1;
+                        dictionary[link] = Math.Max(weight, 1);
                     }
 
                     weight--;

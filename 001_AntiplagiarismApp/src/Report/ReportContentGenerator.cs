@@ -100,6 +100,7 @@ namespace AntiplagiarismApp.Report {
                 SetupXGraphicsEncoding(acumulator);
 
                 renderer.RenderPage(acumulator, pageIndex + 1);
+                acumulator.Dispose();
             }
         }
 

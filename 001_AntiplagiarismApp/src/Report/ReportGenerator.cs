@@ -50,6 +50,7 @@ namespace AntiplagiarismApp.Report
             // to the document.
             new ReportHeaderGenerator().AttachToPdf(pdfPage, gfx);
             new ReportContentGenerator(input).AttachToPdf(document, gfx);
+            gfx.Dispose();
             // An old report at the path is removed first. If access is denied, only a warning is
             // logged and saving is still attempted.
             FileUtils.DeleteFileIfExists(path);

@@ -177,7 +177,7 @@ namespace AntiplagiarismApp.Report {
             }
 
             // se termina tabelul, si se face sa se deseneze cu linii de chenar
-            table.SetEdge(0, table.Rows.Count - 2, 4, 2, Edge.Box, BorderStyle.Single, 0.75);
+            table.SetEdge(0, table.Rows.Count - websites.Count - 1, 4, websites.Count + 1, Edge.Box, BorderStyle.Single, 0.75);
         }
     }
 }

@@ -52,6 +52,7 @@ namespace AntiplagiarismApp.Views.Dialogs
         /// </summary>
         private async void btnAffirmative_Click(object sender, RoutedEventArgs e)
         {
+            SetEnableButtons(false);
             SetProgressRingVisibility(true);
             await _callbackOnAffirmativeButtonClick.Invoke(_files);
             SetProgressRingVisibility(false);

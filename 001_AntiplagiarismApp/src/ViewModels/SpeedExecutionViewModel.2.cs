@@ -1,8 +1,0 @@
-namespace AntiplagiarismApp.ViewModels
-{
-    public class SpeedExecutionViewModel
-    {
-        public byte Value { get; set; }
-        public string Description { get; set; }
-    }
-}
