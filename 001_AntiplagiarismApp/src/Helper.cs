@@ -17,8 +17,8 @@ namespace AntiplagiarismApp
             // These offsets count TextPointer symbols, which include element boundaries, so they
             // match character indexes only inside a single run.
             var ptrStart = paragraph.ContentStart.GetPositionAtOffset(startIndex);
-            var backBlue = ptrStart.GetPositionAtOffset(length);
-            var range = new TextRange(ptrStart, backBlue);
+            var ptrEnd = ptrStart.GetPositionAtOffset(length);
+            var range = new TextRange(ptrStart, ptrEnd);
 
             range.ApplyPropertyValue(TextElement.BackgroundProperty, new SolidColorBrush(color));
         }

@@ -96,11 +96,11 @@ namespace AntiplagiarismApp.Report {
             // The loop starts at 1 because page 1 is already drawn. For example, with 3 formatted
             // pages, 2 PDF pages are added and pages 2 and 3 are rendered onto them.
             for (int pageIndex = 1; pageIndex < renderer.FormattedDocument.PageCount; pageIndex++) {
-                XGraphics acumulator = XGraphics.FromPdfPage(pdf.AddPage());
-                SetupXGraphicsEncoding(acumulator);
+                XGraphics pageGraphics = XGraphics.FromPdfPage(pdf.AddPage());
+                SetupXGraphicsEncoding(pageGraphics);
 
-                renderer.RenderPage(acumulator, pageIndex + 1);
-                acumulator.Dispose();
+                renderer.RenderPage(pageGraphics, pageIndex + 1);
+                pageGraphics.Dispose();
             }
         }
 

@@ -65,9 +65,9 @@ namespace BusinessLayer
         public HtmlNode[] GetNodesFromTextAboveLinkInSearcher(string html)
         {
             var textClassNameSearcher = this.browser.ClassNameCssForText;
-            var html1 = new HtmlAgilityPack.HtmlDocument();
-            html1.LoadHtml(html);
-            return html1.DocumentNode.Descendants().Where(elem =>
+            var document = new HtmlAgilityPack.HtmlDocument();
+            document.LoadHtml(html);
+            return document.DocumentNode.Descendants().Where(elem =>
               elem.Attributes["class"] != null
               && elem.Attributes["class"].Value == textClassNameSearcher).ToArray();
         }

@@ -14,8 +14,8 @@ namespace BusinessLayers.Logic
             PDDocument doc = PDDocument.load(path);
             try
             {
-                var p = new PDFTextStripper();
-                return p.getText(doc);
+                var stripper = new PDFTextStripper();
+                return stripper.getText(doc);
             }
             finally
             {
