@@ -222,7 +222,6 @@ namespace AntiplagiarismApp
 
         private void LoadCulture()
         {
-            new CultureResources();
             var culture = new UserSettingsProvider().GetSelectedLanguage();
             if (!string.IsNullOrWhiteSpace(culture))
             {
@@ -239,7 +238,7 @@ namespace AntiplagiarismApp
         {
             // Export works only when the current bookmark's status is Checked and it has a final
             // result.
-            if (!CheckIfDocumentIsChecking())
+            if (!CheckIfDocumentIsChecked())
             {
                 ShowPleaseCheckDocumentFirstDialog();
                 return;
@@ -374,7 +373,7 @@ namespace AntiplagiarismApp
 
             var filesTabItemIds = FilesTabItem.Select(elem => elem.Id);
 
-            string parentIndex = null;
+            string parentId = null;
             Dispatcher.Invoke(() =>
             {
                 // Adds FilesTabItem entries only for tabs that have none yet, so existing entries
@@ -386,10 +385,10 @@ namespace AntiplagiarismApp
                         Path = _idGeneratorBookmarkModelHelper.GetPath(elem.Tag.ToString())
                     }));
 
-                parentIndex = _fileTabItemQuery.GetIdByAntiplagiarismTabControl(_currentBookmarkControl);
+                parentId = _fileTabItemQuery.GetIdByAntiplagiarismTabControl(_currentBookmarkControl);
             });
 
-            SetSelectedDocumentInTabItemUi(_selectedIndexTcResults, parentIndex);
+            SetSelectedDocumentInTabItemUi(_selectedIndexTcResults, parentId);
 
             _blockingOffProgressBarThread.Enabled();
             Dispatcher.Invoke(() => { SetProgressRingVisibilityAndDisabledActionButtons(false); });
@@ -435,10 +434,10 @@ namespace AntiplagiarismApp
                 // The "+" tab must stay last. The new tab takes its slot and the "+" tab is
                 // appended again after it.
                 var placementNewBookmarkTabItem = tcBookmarks.Items.Count - 1;
-                object newBookmarkTag = tcBookmarks.Items[placementNewBookmarkTabItem];
+                object addBookmarkTabItem = tcBookmarks.Items[placementNewBookmarkTabItem];
 
                 tcBookmarks.Items[placementNewBookmarkTabItem] = bookmarkData.TabItem;
-                tcBookmarks.Items.Add(newBookmarkTag);
+                tcBookmarks.Items.Add(addBookmarkTabItem);
                 
                 _allBookmarks.Add(bookmarkData);
 
@@ -958,7 +957,7 @@ namespace AntiplagiarismApp
 
             var plagiarismPercentValue = _currentBookmarkControl.PlagiarismPercentValue;
 
-            if (!plagiarismPercentValue.HasValue && CheckIfDocumentIsChecking())
+            if (!plagiarismPercentValue.HasValue && CheckIfDocumentIsChecked())
             {
                 plagiarismPercentValue = 0;
             }
@@ -1118,7 +1117,7 @@ namespace AntiplagiarismApp
 
         private void StartCertificateGenerationFlow()
         {
-            bool isDocumentChecked = CheckIfDocumentIsChecking();
+            bool isDocumentChecked = CheckIfDocumentIsChecked();
 
             if (isDocumentChecked)
             {
@@ -1155,13 +1154,13 @@ namespace AntiplagiarismApp
 
         private async void ShowFillReportFormDialog()
         {
-            var fillCertificateDialog = new FillReportFormDialog(this, GenerateReport);
-            await this.ShowMetroDialogAsync(fillCertificateDialog, new MetroDialogSettings());
+            var fillReportDialog = new FillReportFormDialog(this, GenerateReport);
+            await this.ShowMetroDialogAsync(fillReportDialog, new MetroDialogSettings());
         }
 
         private void StartReportGenerationFlow()
         {
-            bool isDocumentChecked = CheckIfDocumentIsChecking();
+            bool isDocumentChecked = CheckIfDocumentIsChecked();
 
             if (isDocumentChecked)
             {
@@ -1207,8 +1206,8 @@ namespace AntiplagiarismApp
         {
             if (sender is DataGrid)
             {
-                var item = (DataGrid)sender;
-                var sentenceResult = (SentenceResultViewModel)item.CurrentItem;
+                var dataGrid = (DataGrid)sender;
+                var sentenceResult = (SentenceResultViewModel)dataGrid.CurrentItem;
 
                 if (!string.IsNullOrWhiteSpace(_selectedSentence) && _currentBookmarkControl.WordRanges != null &&
                     _currentBookmarkControl.WordRanges.ContainsKey(_selectedSentence))
@@ -1230,7 +1229,7 @@ namespace AntiplagiarismApp
                     _selectedSentence = sentenceResult.Text;
                 }
                 
-                var columnIndex = item.CurrentColumn != null ? item.CurrentColumn.DisplayIndex : -1;
+                var columnIndex = dataGrid.CurrentColumn != null ? dataGrid.CurrentColumn.DisplayIndex : -1;
 
                 switch (columnIndex)
                 {
@@ -1253,9 +1252,9 @@ namespace AntiplagiarismApp
         {
             if (sender is DataGrid)
             {
-                var item = (DataGrid)sender;
-                var sentenceResult = (SentenceResultViewModel)item.CurrentItem;
-                var columnIndex = item.CurrentColumn != null ? item.CurrentColumn.DisplayIndex : -1;
+                var dataGrid = (DataGrid)sender;
+                var sentenceResult = (SentenceResultViewModel)dataGrid.CurrentItem;
+                var columnIndex = dataGrid.CurrentColumn != null ? dataGrid.CurrentColumn.DisplayIndex : -1;
 
                 // Display index 2 opens the link with the shell's default handler.
                 if (columnIndex == 2)
@@ -1399,10 +1398,7 @@ namespace AntiplagiarismApp
             btnDockMenuItemOpenFiles.IsEnabled = enabled;
             btnDockMenuItemExport.IsEnabled = enabled;
             btnDockMenuItemGenerateCertificate.IsEnabled = enabled;
-            btnDockMenuItemGenerateCertificate.IsEnabled = enabled;
             btnDockMenuItemGenerateReport.IsEnabled = enabled;
-
-            btnMenuItemOpenFiles.IsEnabled = enabled;
         }
 
         private async void AntyplagiatCancel_Click(object sender, RoutedEventArgs e)
@@ -1565,7 +1561,7 @@ namespace AntiplagiarismApp
 
         private bool CanRemoveTabWithoutConfirmation(string id)
         {
-            var fileTabItem = FilesTabItem.Select(elem => elem).Single(elem => elem.Id == id);
+            var fileTabItem = FilesTabItem.Single(elem => elem.Id == id);
             return fileTabItem.Status == null ||
                   (!fileTabItem.Status.Equals(Cultures.Resources.Check) && !fileTabItem.Status.Equals(Cultures.Resources.Checked));
         }
@@ -1581,7 +1577,7 @@ namespace AntiplagiarismApp
         /// True only when the current tab's status is Checked and its control holds a final result.
         /// Export, report and certificate all require this.
         /// </summary>
-        private bool CheckIfDocumentIsChecking()
+        private bool CheckIfDocumentIsChecked()
         {
             var fileTabItemViewModel = GetCurrentFileTabItem();
 
@@ -1644,10 +1640,10 @@ namespace AntiplagiarismApp
 
                 var currentTabItem = (TabItem)_currentBookmarkControl.Parent;
 
-                var thirdOption =
+                var tabItemToSelect =
                     tcBookmarks.Items.Cast<TabItem>().Single(elem => elem.Tag == currentTabItem.Tag);
 
-                tcBookmarks.SelectedItem = thirdOption;
+                tcBookmarks.SelectedItem = tabItemToSelect;
 
                 return;
             }
