@@ -32,9 +32,9 @@ namespace AntiplagiarismApp.Dialogs
         {
             IList<SpeedExecutionViewModel> values = new List<SpeedExecutionViewModel>();
             // Value is the byte that gets stored and passed on. Description is only the label.
-            values.Add(new SpeedExecutionViewModel() { Value = (byte)2, Description = $"2 ({Cultures.Resources.SpeedExecutionFast})" });
-            values.Add(new SpeedExecutionViewModel() { Value = (byte)4, Description = $"4 ({Cultures.Resources.SpeedExecutionMedium})" });
-            values.Add(new SpeedExecutionViewModel() { Value = (byte)6, Description = $"6 ({Cultures.Resources.SpeedExecutionSlow})" });
+            values.Add(new SpeedExecutionViewModel() { Value = 2, Description = $"2 ({Cultures.Resources.SpeedExecutionFast})" });
+            values.Add(new SpeedExecutionViewModel() { Value = 4, Description = $"4 ({Cultures.Resources.SpeedExecutionMedium})" });
+            values.Add(new SpeedExecutionViewModel() { Value = 6, Description = $"6 ({Cultures.Resources.SpeedExecutionSlow})" });
 
             cbSpeedExecution.ItemsSource = values;
             cbSpeedExecution.DisplayMemberPath = "Description";

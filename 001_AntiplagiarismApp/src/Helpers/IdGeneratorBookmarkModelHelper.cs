@@ -14,7 +14,7 @@ namespace AntiplagiarismApp.Helpers
         {
             // The id is the path, '?', then a fresh GUID, so ids for the same path differ. GetPath
             // can split on '?' because Windows paths cannot contain it.
-            return path + '?' + Guid.NewGuid().ToString();
+            return path + _splitSign + Guid.NewGuid().ToString();
         }
 
         public string GetPath(string id)

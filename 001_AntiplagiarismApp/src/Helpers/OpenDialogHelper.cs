@@ -10,7 +10,6 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using File = System.IO.File;
 using Path = System.IO.Path;
-using SystemIOPath = System.IO.Path;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace AntiplagiarismApp.Helpers
@@ -74,8 +73,6 @@ namespace AntiplagiarismApp.Helpers
         
         private async Task SelectEncodingByFile(string fileName, FileModel file)
         {
-            var extension = SystemIOPath.GetExtension(fileName);
-
             if (file.Extension == Extension.TXT)
             {
                 // The callback only sets Encoding. If the dialog closes without invoking it,
