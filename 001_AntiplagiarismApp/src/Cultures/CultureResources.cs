@@ -5,7 +5,7 @@ namespace AntiplagiarismApp.Cultures
     /// <summary>
     /// Chooses the language in which Resources gives its texts.
     /// </summary>
-    public class CultureResources
+    public static class CultureResources
     {
         /// <summary>
         /// A null culture keeps the system's language.
