@@ -1606,6 +1606,7 @@ namespace AntiplagiarismApp
 
             tcBookmarks.Items.Remove(tabItem);
             FilesTabItem.CollectionChanged -= ((AntiplagiarismBookmarkControl)tabItem.Content).filesTabItem_Changed;
+            _signiatureTasks.TryRemove(id, out _);
 
             allBookmarks.RemoveAll(elem => elem.AntiplagiarismBookmarkControl == (AntiplagiarismBookmarkControl)tabItem.Content);
 
